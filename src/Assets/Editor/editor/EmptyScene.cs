@@ -1,0 +1,10 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class EmptyScene : MonoBehaviour
+{
+    void Start()
+    {
+        SceneManager.LoadScene("Loading");
+    }
+}

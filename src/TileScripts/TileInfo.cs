@@ -1,6 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 
+namespace Data {
 [System.Serializable]
 public class TileInfo {
 	public int cellSizex;
@@ -40,4 +41,5 @@ public class ballInfo {
 		y = 0;
 		type = 0;
 	}
+}
 }

@@ -63,7 +63,7 @@ public class Director : MonoBehaviour {
 		
 
 		
-		if( !Store.UncleBill.IsRich )
+		if( !PriveLio.Store.UncleBill.IsRich )
         {
         	Context.AdManager.Run();
         }
@@ -119,7 +119,7 @@ public class Director : MonoBehaviour {
 	
 	void OnItemChanged( InventoryItem item, int count )
 	{
-		if( Store.UncleBill.IsRich && Context.AdManager != null)
+		if( PriveLio.Store.UncleBill.IsRich && Context.AdManager != null)
         {
 			Context.AdManager.Stop();
 		}

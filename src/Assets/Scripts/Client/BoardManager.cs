@@ -192,7 +192,7 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 		int x = 0;
 		int y = 0;
 		float z = 0;
-		for (int i = 0; i < tileInfo.balls.Length; i++)
+		for (int i = 0; i < tileInfo.balls.Count; i++)
 		{
 			obj = (GameObject)GameObject.Instantiate(ballPrefab, new Vector3(0, 0, -5), Quaternion.identity);
 			x = tileInfo.balls[i].x;

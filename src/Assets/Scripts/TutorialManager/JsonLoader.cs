@@ -1,5 +1,6 @@
 using UnityEngine;
 using JsonFx.Json;
+using Data;
 
 public class JsonLoader {
 

@@ -7,7 +7,6 @@ using PriveLio.Diagnostics;
 using PriveLio.Unity.extensions;
 using System;
 using JsonFx.Json;
-using PriveLio.Context;
 
 public class LevelSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 {

@@ -1,5 +1,4 @@
 using UnityEngine;
-using PriveLio.Context;
 using PriveLio;
 using PriveLio.Diagnostics;
 

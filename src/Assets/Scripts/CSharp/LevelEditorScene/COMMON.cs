@@ -1,0 +1,5 @@
+// Common limits.
+public enum COMMON
+{
+	BALLNUM = 2,
+}

@@ -1,0 +1,6 @@
+// Level editor mode.
+public enum MODE
+{
+	EDITOR = 0,
+	PLAY,
+}

@@ -1,0 +1,108 @@
+// Stand-in for Unity's Application, SceneManager and Screen: scene loading through Player.SceneContent, platform values, logged OpenURL and Quit.
+using System;
+
+namespace UnityEngine
+{
+	public enum RuntimePlatform
+	{
+		OSXEditor = 0,
+		OSXPlayer = 1,
+		WindowsPlayer = 2,
+		WindowsEditor = 7,
+		IPhonePlayer = 8,
+		Android = 11,
+		LinuxPlayer = 13,
+		LinuxEditor = 16
+	}
+
+	public enum NetworkReachability
+	{
+		NotReachable = 0,
+		ReachableViaCarrierDataNetwork = 1,
+		ReachableViaLocalAreaNetwork = 2
+	}
+
+	public enum SystemLanguage
+	{
+		Afrikaans = 0,
+		Arabic = 1,
+		Basque = 2,
+		Belarusian = 3,
+		Bulgarian = 4,
+		Catalan = 5,
+		Chinese = 6,
+		Czech = 7,
+		Danish = 8,
+		Dutch = 9,
+		English = 10,
+		Estonian = 11,
+		Faroese = 12,
+		Finnish = 13,
+		French = 14,
+		German = 15,
+		Greek = 16,
+		Hebrew = 17,
+		Hungarian = 18,
+		Icelandic = 19,
+		Indonesian = 20,
+		Italian = 21,
+		Japanese = 22,
+		Korean = 23,
+		Latvian = 24,
+		Lithuanian = 25,
+		Norwegian = 26,
+		Polish = 27,
+		Portuguese = 28,
+		Romanian = 29,
+		Russian = 30,
+		SerboCroatian = 31,
+		Slovak = 32,
+		Slovenian = 33,
+		Spanish = 34,
+		Swedish = 35,
+		Thai = 36,
+		Turkish = 37,
+		Ukrainian = 38,
+		Vietnamese = 39,
+		ChineseSimplified = 40,
+		ChineseTraditional = 41,
+		Unknown = 42
+	}
+
+	public static class Application
+	{
+		// plain values; the host or a test may change them
+		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
+		public static SystemLanguage systemLanguage { get; set; } = SystemLanguage.English;
+		public static NetworkReachability internetReachability { get; set; } = NetworkReachability.ReachableViaLocalAreaNetwork;
+		public static int targetFrameRate { get; set; } = -1;
+
+		public static void LoadLevel(string name) { Engine.LoadScene(name); }
+
+		public static AsyncOperation LoadLevelAsync(string name) { return Engine.LoadScene(name); }
+
+		public static void OpenURL(string url) { Console.Out.WriteLine("OpenURL: " + url); }
+
+		public static void Quit()
+		{
+			Engine.Quit();
+			PlayerPrefs.Save();
+			Console.Out.WriteLine("Application.Quit");
+		}
+	}
+
+	public static class Screen
+	{
+		// plain values; the host or a test may change them
+		public static int width { get; set; } = 720;
+		public static int height { get; set; } = 1280;
+	}
+}
+
+namespace UnityEngine.SceneManagement
+{
+	public static class SceneManager
+	{
+		public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
+	}
+}

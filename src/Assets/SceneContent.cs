@@ -283,6 +283,10 @@ public static class SceneContent
 		GameObject messages = Child(body, "RTBSPMessage");
 		RTBSPMessage messageView = Add<RTBSPMessage>(messages);
 		messageView.scrollableArea = ScrollArea(messages, "scrollableArea");
+		messageView.noMessage = Child(messages, "noMessage");
+		// the count badge on the messages toggle: its number goes with it
+		messageView.parentMessageCount = Child(sideBar.toggles[1].gameObject, "parentMessageCount");
+		messageView.messageCount = Child<tk2dTextMesh>(messageView.parentMessageCount, "messageCount");
 		Buttons(messages, messages, "getAllBtn:OnClickAllMessage");
 		GameObject message = Child(Prefabs(root), "message");
 		MessageWidget widget = Add<MessageWidget>(message);

@@ -16,7 +16,7 @@ public static class Program
 	{
 		Boot(args);
 		string line;
-		while ((line = Console.ReadLine()) != null)
+		while (!Player.HasQuit && (line = Console.ReadLine()) != null)
 		{
 			line = line.Trim();
 			if (line.Length == 0 || line.StartsWith("#"))

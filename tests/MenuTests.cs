@@ -148,7 +148,8 @@ public class MenuTests : GameTest
 			Assert.False(rectangle.IsBannerVisible);
 		}
 		Do("back");
-		Assert.Contains("application quit", Do("click yesBtn"));
+		Assert.Contains("Application.Quit", Do("click yesBtn"));
+		Assert.True(Player.HasQuit);
 	}
 
 	[Fact]

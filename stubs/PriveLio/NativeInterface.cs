@@ -1,4 +1,4 @@
-// Stand-in for the maker's native plugin bridge: device values, feedback mail and quit as plain values or logged lines
+// Stand-in for the maker's native plugin bridge: device values as plain values, feedback mail, and quit through Application.Quit
 using UnityEngine;
 
 namespace PriveLio
@@ -31,7 +31,7 @@ namespace PriveLio
 
 		public static void ApplicationQuit()
 		{
-			Debug.Log("NativeInterface: application quit");
+			Application.Quit();
 		}
 	}
 }

@@ -87,6 +87,7 @@ namespace UnityEngine
 		{
 			Engine.Quit();
 			PlayerPrefs.Save();
+			Player.HasQuit = true;
 			Console.Out.WriteLine("Application.Quit");
 		}
 	}

@@ -18,6 +18,9 @@ namespace UnityEngine
 
 		public static float Time { get { return (float)Engine.time; } }
 
+		// Application.Quit was called: the host stops
+		public static bool HasQuit { get; internal set; }
+
 		// destroy every object at once, clock to 0, input cleared, PlayerPrefs read again from the file
 		public static void Reset()
 		{
@@ -26,6 +29,7 @@ namespace UnityEngine
 			GUI.ResetState();
 			PlayerPrefs.Load();
 			Random.InitState(Random.DefaultSeed);
+			HasQuit = false;
 			OnReset?.Invoke();
 		}
 

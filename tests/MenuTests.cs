@@ -114,9 +114,9 @@ public class MenuTests : GameTest
 	{
 		// the daily gift of an earlier day is still there: two messages
 		ToMain(() => PlayerPrefs.SetString("DAILYGIFT_KEY", "2020/01/01"));
+		Assert.Contains("messageCount \"2\"", Do("show"));
 		string list = Do("click messageToggle", "show");
 		Assert.Equal(2, list.Split("\"1 Hints\"").Length - 1);
-		Assert.Contains("messageCount \"2\"", list);
 		Assert.Contains("Wallet: hint 1 (+1)", Do("click getBtn"));
 		list = Do("show");
 		Assert.Equal(1, list.Split("\"1 Hints\"").Length - 1);
@@ -128,6 +128,7 @@ public class MenuTests : GameTest
 		Assert.Contains("noMessage", list);
 
 		Boot(false);
+		Assert.DoesNotContain("messageCount", Do("show"));
 		Assert.Empty(LocalNotiManager.Instance.GetMessages());
 		Assert.Equal(2, Wallet.GetItemCount("hint"));
 	}

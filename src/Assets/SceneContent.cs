@@ -298,10 +298,9 @@ public static class SceneContent
 		widget.GetButtonCollider = Add<BoxCollider>(widget.item.gameObject);
 		messageView.prefabMessage = message;
 
-		// the side bar opens with one view shown
+		// the side bar opens with one view shown; the messages view stays active so that its badge counts the gifts
 		sideBar.views = new GameObject[] { setting, messages };
 		setting.SetActive(false);
-		messages.SetActive(false);
 	}
 
 	// ClearPopupHandler: A (a level) and B (a tutorial level) with their stars and buttons

@@ -52,7 +52,11 @@ public static class Program
 				camera.tag = "MainCamera";
 				camera.AddComponent<Camera>().orthographic = true;
 			}
-			Scene.ChangeTo(args[0]);
+			// an overlay's handler is entered as the framework enters an overlay, any other as a scene
+			if (typeof(IUIOverlay).IsAssignableFrom(typeof(SceneContent).Assembly.GetType(args[0] + "Handler")))
+				Scene.ShowOverlay(args[0]);
+			else
+				Scene.ChangeTo(args[0]);
 			if (!All(Player.Roots()).Any(o => o.GetComponent<InputManager>() != null))
 				new GameObject("InputManager").AddComponent<InputManager>();
 		}
@@ -227,18 +231,21 @@ public static class Program
 		if (Scene.SceneRoot != null)
 			roots.Add(Scene.SceneRoot);
 		roots.AddRange(Scene.PopupRoots);
+		roots.AddRange(Scene.OverlayRoots);
 		foreach (GameObject root in roots)
 		{
+			bool overlay = Scene.OverlayRoots.Contains(root);
 			if (root != Scene.SceneRoot)
-				Console.WriteLine("popup " + root.name);
+				Console.WriteLine((overlay ? "overlay " : "popup ") + root.name);
 			for (int i = 0; i < root.transform.childCount; i++)
-				ShowObject(root.transform.GetChild(i).gameObject, 1);
+				ShowObject(root.transform.GetChild(i).gameObject, 1, overlay);
 		}
 		if (GUI.Shown.Count > 0)
 			Console.WriteLine("gui: " + string.Join(" | ", GUI.Shown).Replace("\n", "\\n"));
 	}
 
-	static void ShowObject(GameObject go, int depth)
+	// an overlay's objects with their positions, which its code tweens
+	static void ShowObject(GameObject go, int depth, bool position)
 	{
 		if (!go.activeInHierarchy)
 			return;
@@ -255,8 +262,10 @@ public static class Program
 		MeshRenderer renderer = go.GetComponent<MeshRenderer>();
 		if (renderer != null && (!renderer.enabled || go.name.IndexOf("star", StringComparison.OrdinalIgnoreCase) >= 0))
 			line += renderer.enabled ? " (shown)" : " (hidden)";
+		if (position)
+			line += " at " + go.transform.localPosition;
 		Console.WriteLine(line);
 		for (int i = 0; i < go.transform.childCount; i++)
-			ShowObject(go.transform.GetChild(i).gameObject, depth + 1);
+			ShowObject(go.transform.GetChild(i).gameObject, depth + 1, position);
 	}
 }

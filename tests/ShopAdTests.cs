@@ -68,14 +68,14 @@ public class ShopAdTests : GameTest
 	[Fact]
 	public void ClaimHintOverlayGivesFiveHintsAndSlidesItsBanner()
 	{
-		Boot();
-		Scene.ShowOverlay("ClaimHintOverlay");
-		Transform bg = Player.Roots().Select(r => r.GetComponent<ClaimHintOverlayHandler>()).First(h => h != null).bg;
-		Assert.Equal(5, Wallet.GetItemCount("hint"));
-		Do("wait 1");
-		Assert.Equal(-3f, bg.localPosition.y, 2);
-		Do("wait 3");
-		Assert.Equal(0f, bg.localPosition.y, 2);
+		string entered = Boot(true, "ClaimHintOverlay");
+		Assert.Contains("Overlay: ClaimHintOverlay", entered);
+		Assert.Contains("Wallet: hint 5 (+5)", entered);
+		string shown = Do("show");
+		Assert.Contains("overlay ClaimHintOverlay", shown);
+		Assert.Contains("bg at (0.0, -3.0, 0.0)", shown);
+		Assert.Contains("bg at (0.0, 0.0, 0.0)", Do("wait 4", "show"));
+		Assert.Contains("hinttitle \"Hint(5)\"", Boot(false) + Do("show"));
 	}
 
 	[Fact]

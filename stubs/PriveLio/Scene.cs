@@ -55,6 +55,12 @@ public static class Scene
 		get { return popupRoots; }
 	}
 
+	// the open overlays' root objects
+	public static List<GameObject> OverlayRoots
+	{
+		get { return overlays.ConvertAll(p => p.root); }
+	}
+
 	// the camera on the scene root, else the main camera
 	public static Camera SceneCamera
 	{

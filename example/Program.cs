@@ -71,8 +71,10 @@ public static class Program
 		float seconds = 1f;
 		try
 		{
-			switch (words[0])
+			// the framework's lock holds taps off
+			switch (Scene.IsLocked && new[] { "swipe", "click", "gui" }.Contains(words[0]) ? "locked" : words[0])
 			{
+				case "locked": Console.WriteLine("locked: " + Scene.LockMessage); break;
 				case "swipe": Swipe(rest); break;
 				case "click": Click(rest); break;
 				case "back":

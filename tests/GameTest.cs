@@ -27,7 +27,12 @@ public abstract class GameTest
 	{
 		int from = output.GetStringBuilder().Length;
 		foreach (string line in lines)
+		{
+			// a player waits for the ad that holds taps off to close (10 s at most)
+			for (int frame = 0; Scene.IsLocked && frame < 600; frame++)
+				Player.Frame();
 			Program.Do(line);
+		}
 		return output.ToString().Substring(from);
 	}
 

@@ -94,9 +94,14 @@ public class ShopAdTests : GameTest
 
 		string waited = Do("click replayBtn", "click okBtn", "wait 180");
 		Assert.True(Count(waited, "Banner.Show") >= 4);
-		string shown = Do("click btnPause", "click closeBtn", "wait 2");
-		Assert.Contains("Ad shown: AdMob interstitial", shown);
-		Assert.Contains("AdManagerV3.ImpressionCount : 2", shown);
+		Assert.Contains("Ad shown: AdMob interstitial", Do("click btnPause", "click closeBtn"));
+		// taps are held off while it shows
+		int from = output.GetStringBuilder().Length;
+		Program.Do("click btnPause");
+		string held = output.ToString().Substring(from);
+		Assert.Contains("locked: ", held);
+		Assert.DoesNotContain("Popup: PausedPopup", held);
+		Assert.Contains("AdManagerV3.ImpressionCount : 2", held);
 		string again = Do("click btnPause", "click closeBtn");
 		Assert.Contains("IsIntervalPassed fail. PausedPopup", again);
 		Assert.DoesNotContain("Ad shown", again);

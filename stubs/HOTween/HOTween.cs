@@ -45,16 +45,6 @@ namespace Holoville.HOTween
 			return Each(tw => tw.id == p_id, KillTween);
 		}
 
-		public static int Kill(int p_intId)
-		{
-			return Each(tw => tw.intId == p_intId, KillTween);
-		}
-
-		public static int Kill(IHOTweenComponent p_tween)
-		{
-			return Each(tw => tw == p_tween, KillTween);
-		}
-
 		static void KillTween(ABSTweenComponent tw)
 		{
 			tw.isKilled = true;

@@ -33,8 +33,6 @@ namespace PriveLio
 			get { return Context.BMPlatform; }
 		}
 
-		public static string RecoverPoint { get; private set; }
-
 		public static void Init()
 		{
 			PlatformContext info = Context.BMPlatform;
@@ -54,7 +52,6 @@ namespace PriveLio
 
 		public static void SetRecoverPoint(string point)
 		{
-			RecoverPoint = point;
 		}
 
 		public static void SafeCallback(Action callback)

@@ -42,16 +42,6 @@ namespace PriveLio
 		{
 			Context.SocialPlatformBase.Authenticate(callback);
 		}
-
-		public static void UnAuthenticate()
-		{
-			Context.SocialPlatformBase.UnAuthenticate();
-		}
-
-		public static void ShowAchievementsUI()
-		{
-			Context.SocialPlatformBase.ShowAchievementsUI();
-		}
 	}
 
 	public static class SocialInfoReporter

@@ -19,8 +19,6 @@ namespace UnityEngine
 		internal string tagValue = "Untagged";
 		readonly Transform transformValue;
 
-		public int layer;
-
 		public GameObject() : this("New Game Object")
 		{
 		}
@@ -32,14 +30,6 @@ namespace UnityEngine
 			transformValue.Bind(this);
 			components.Add(transformValue);
 			Engine.objects.Add(this);
-		}
-
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components)
-			{
-				AddComponent(t);
-			}
 		}
 
 		public Transform transform { get { return transformValue; } }
@@ -151,12 +141,9 @@ namespace UnityEngine
 			}
 			foreach (RequireComponent require in componentType.GetCustomAttributes(typeof(RequireComponent), true))
 			{
-				foreach (Type needed in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+				if (require.m_Type0 != null && GetComponent(require.m_Type0) == null)
 				{
-					if (needed != null && GetComponent(needed) == null)
-					{
-						AddComponent(needed);
-					}
+					AddComponent(require.m_Type0);
 				}
 			}
 			Component c = CreateComponent(componentType);
@@ -284,7 +271,6 @@ namespace UnityEngine
 
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void SendMessage(string methodName, object value) { SendMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void SendMessage(string methodName, SendMessageOptions options) { SendMessage(methodName, null, options); }
 
 		// calls the method (any visibility, no argument or one) on every behaviour of this object; inactive objects get nothing
 		public void SendMessage(string methodName, object value, SendMessageOptions options)

@@ -104,14 +104,6 @@ namespace UnityEngine
 		{
 			Engine.invokes.Add(new InvokeTimer { owner = this, methodName = methodName, due = Engine.time + time });
 		}
-
-		public void CancelInvoke() { Engine.invokes.RemoveAll(t => ReferenceEquals(t.owner, this)); }
-
-		public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(t => ReferenceEquals(t.owner, this) && t.methodName == methodName); }
-
-		public bool IsInvoking() { return Engine.invokes.Exists(t => ReferenceEquals(t.owner, this)); }
-
-		public bool IsInvoking(string methodName) { return Engine.invokes.Exists(t => ReferenceEquals(t.owner, this) && t.methodName == methodName); }
 	}
 
 	class InvokeTimer

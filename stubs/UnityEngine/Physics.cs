@@ -42,7 +42,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled = true;
-		public bool isTrigger;
 
 		internal virtual bool Intersect(Ray ray, out float distance)
 		{

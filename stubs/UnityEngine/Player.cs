@@ -11,7 +11,7 @@ namespace UnityEngine
 	{
 		public static string DataPath { get; set; } = AppContext.BaseDirectory;
 
-		// builds the objects of an engine scene by name; called by SceneManager.LoadScene and Application.LoadLevel(Async)
+		// builds the objects of an engine scene by name; called by SceneManager.LoadScene and Application.LoadLevelAsync
 		public static Action<string> SceneContent;
 
 		public static event Action OnReset;

@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform: the hierarchy (parent, children), local and world position, rotation and scale.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public class Transform : Component, IEnumerable
+	public class Transform : Component
 	{
 		internal Transform parentValue;
 		internal readonly List<Transform> children = new List<Transform>();
@@ -60,12 +59,6 @@ namespace UnityEngine
 		{
 			get { return parentValue == null ? localRotationValue : parentValue.rotation * localRotationValue; }
 			set { localRotation = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
-		}
-
-		public Vector3 eulerAngles
-		{
-			get { return parentValue == null ? localEulerAngles : rotation.eulerAngles; }
-			set { rotation = Quaternion.Euler(value); }
 		}
 
 		public Vector3 lossyScale
@@ -221,8 +214,6 @@ namespace UnityEngine
 			}
 			return current;
 		}
-
-		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 	}
 
 	public class UnityException : Exception

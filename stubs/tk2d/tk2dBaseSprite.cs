@@ -21,12 +21,6 @@ public class tk2dBaseSprite : MonoBehaviour
 		set { _color = value; }
 	}
 
-	public int spriteId
-	{
-		get { return _spriteId; }
-		set { _spriteId = value; }
-	}
-
 	// the name of the current sprite (sprite ids number the names in the order first met)
 	public string spriteName
 	{

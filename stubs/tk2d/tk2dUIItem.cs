@@ -10,7 +10,6 @@ public class tk2dUIItem : MonoBehaviour
 	public event Action OnDown;
 	public event Action OnUp;
 	public event Action OnClick;
-	public event Action<tk2dUIItem> OnClickUIItem;
 
 	// a finger's press and release on the item: down, up, click, then the click message with the item
 	public void SimulateClick()
@@ -23,8 +22,6 @@ public class tk2dUIItem : MonoBehaviour
 			OnUp();
 		if (OnClick != null)
 			OnClick();
-		if (OnClickUIItem != null)
-			OnClickUIItem(this);
 		if (sendMessageTarget != null && !string.IsNullOrEmpty(SendMessageOnClickMethodName))
 			sendMessageTarget.SendMessage(SendMessageOnClickMethodName, this);
 	}

@@ -15,14 +15,6 @@ public class tk2dUIScrollPage : MonoBehaviour
 		set { pageCount = value; }
 	}
 
-	public int CurrentPage
-	{
-		get { return currentPage; }
-	}
-
-	// the IScrollPage told of changes: when unset, the first behaviour on this object or its parents that has OnChangedPage
-	public MonoBehaviour Listener { get; set; }
-
 	public void ChangePage(int index, bool animate, float time)
 	{
 		currentPage = System.Math.Max(System.Math.Min(index, pageCount - 1), 0);
@@ -36,14 +28,10 @@ public class tk2dUIScrollPage : MonoBehaviour
 			method.Invoke(listener, new object[] { this, page, currentPage });
 	}
 
+	// the IScrollPage told of changes: the first behaviour on this object or its parents that has OnChangedPage
 	MonoBehaviour FindListener(out MethodInfo method)
 	{
 		method = null;
-		if (Listener != null)
-		{
-			method = ChangedPageMethod(Listener);
-			return method != null ? Listener : null;
-		}
 		for (Transform t = transform; t != null; t = t.parent)
 		{
 			foreach (MonoBehaviour b in t.GetComponents<MonoBehaviour>())

@@ -372,7 +372,6 @@ public static class SceneContent
 		Tile<BlockTile>(board, prefabs, TILETYPE.BLOCK_ALL);
 		Tile<BlockUDTile>(board, prefabs, TILETYPE.BLOCK_UP_DOWN);
 		Tile<BlockLRTile>(board, prefabs, TILETYPE.BLOCK_LEFT_RIGHT);
-		Tile<BlockTile>(board, prefabs, TILETYPE.LOCKED);
 		Direction(Tile<DirectionLeftTile>(board, prefabs, TILETYPE.DIRECTION_LEFT));
 		Direction(Tile<DirectionRightTile>(board, prefabs, TILETYPE.DIRECTION_RIGHT));
 		Direction(Tile<DirectionUpTile>(board, prefabs, TILETYPE.DIRECTION_UP));

@@ -52,6 +52,7 @@ namespace PriveLio
 
 		public static void SetRecoverPoint(string point)
 		{
+			Debug.Log("Platform: recover point " + point);
 		}
 
 		public static void SafeCallback(Action callback)

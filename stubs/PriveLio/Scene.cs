@@ -167,17 +167,6 @@ public static class Scene
 		if (page.handler is IUIOverlay) ((IUIOverlay)page.handler).OnEnterUIOveray(param);
 	}
 
-	public static void CloseOverlay(string name)
-	{
-		int i = overlays.FindLastIndex(p => p.name == name);
-		if (i < 0) return;
-		Page page = overlays[i];
-		overlays.RemoveAt(i);
-		Debug.Log("CloseOverlay: " + name);
-		if (page.Live && page.handler is IUIOverlay) ((IUIOverlay)page.handler).OnLeaveUIOveray();
-		Discard(page.root);
-	}
-
 	public static void Lock(string message = null)
 	{
 		IsLocked = true;

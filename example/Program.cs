@@ -233,10 +233,11 @@ public static class Program
 		if (Scene.SceneRoot != null)
 			roots.Add(Scene.SceneRoot);
 		roots.AddRange(Scene.PopupRoots);
-		roots.AddRange(Scene.OverlayRoots);
+		List<GameObject> overlays = Scene.OverlayRoots;
+		roots.AddRange(overlays);
 		foreach (GameObject root in roots)
 		{
-			bool overlay = Scene.OverlayRoots.Contains(root);
+			bool overlay = overlays.Contains(root);
 			if (root != Scene.SceneRoot)
 				Console.WriteLine((overlay ? "overlay " : "popup ") + root.name);
 			for (int i = 0; i < root.transform.childCount; i++)

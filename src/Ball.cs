@@ -235,7 +235,7 @@ public class Ball : MonoBehaviour {
 		nextmoveBallx = GetX;
 		nextmoveBally = GetY;
 
-		float waitTime = 1/fps;
+		float waitTime = 1f/fps;
 		int index = 0;
 		int half = 0;
 		int count = 0;

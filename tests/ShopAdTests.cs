@@ -105,6 +105,10 @@ public class ShopAdTests : GameTest
 		string again = Do("click btnPause", "click closeBtn");
 		Assert.Contains("IsIntervalPassed fail. PausedPopup", again);
 		Assert.DoesNotContain("Ad shown", again);
+		// once the interval has passed, a loaded interstitial is reported as shown
+		Do("wait 60");
+		Assert.True(Context.AdManager.ShowInterstitial("PausedPopup", false));
+		Assert.Contains("Ad shown: AdMob interstitial", Do("wait 1"));
 
 		AdTest.Perform();
 		Assert.DoesNotContain(Player.Roots(), r => r.name == "AdTest");

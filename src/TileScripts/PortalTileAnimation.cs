@@ -22,7 +22,7 @@ public class PortalTileAnimation : ITileAnimation {
 				}
 			}
 		}
-		frontImage.Rotate (0f, 0f, 100f * Time.fixedDeltaTime);
+		frontImage.Rotate (0f, 0f, 100f * Time.deltaTime);
 
 		Vector3 diffPos = Vector3.one;
 		Vector3 ballPos = Vector3.one;

@@ -53,11 +53,11 @@ public class ClearPopupHandler : MonoBehaviour, IHandlerBase, IPopupWnd {
 		if(infos == null)
 			return;
 		if(!infos[4].Equals("tutorial"))
-			transformLight.Rotate(0, 0, 10 * Time.fixedDeltaTime);
+			transformLight.Rotate(0, 0, 10 * Time.deltaTime);
 		else
 		{
 		if(IsShowStar)
-			light_B.Rotate(0, 0, 10 * Time.fixedDeltaTime);
+			light_B.Rotate(0, 0, 10 * Time.deltaTime);
 		}
 	}
 

@@ -36,6 +36,8 @@ public class editorTile : MonoBehaviour
     {
         this.tileType = type;
         this.isBall = isball;
+        this.image.FlipX = false;
+        this.image.color = Color.white;
 
         if(isball == true)
         {

@@ -564,6 +564,7 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 	private void CheckBoard(Vector3 mousePosition)
 	{
 		Ray ray = Scene.SceneCamera.ScreenPointToRay(mousePosition);
+		InputProcessStart = false;
 		if (Physics.Raycast(ray, out hit))
 		{
 			if ( !(hit.collider.gameObject.name.Equals("board"))) 

@@ -147,9 +147,9 @@ public class ButtonAnimation : tk2dUIBaseItemControl
 		//	tweenDuration 1frame을 뛰어야 한다. 
 		//	Unity에 SendEvent는 즉시 실행되므로 tweenComplete 이후에 OnClick을 보낼 수 없다.
 		//	자연스럽게 tweenComplete에서 sq.Play()한 뒤, 1frame을 뛰고, OnClickComplete에서 코루틴을 시작한다.
+        internalTweenInProgress = false;
         if (string.IsNullOrEmpty(SendMessageOnClickMethodName)) return;		//	메세지 없으면 패스
 
-        internalTweenInProgress = false;
 		StartCoroutine(coDelayMessage());
 	}
 	

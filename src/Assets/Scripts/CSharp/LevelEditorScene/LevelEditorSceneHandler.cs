@@ -368,6 +368,9 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		{
 				string name = item.gameObject.name;			
 				if (name.Equals ("confirmBtn")) {
+						goEditorBoard.SetActive (true);
+						goBoard.SetActive (false);
+						text.text = "Editor Mode";
 						editorMode = MODE.EDITOR;
 						ClearBoardTile ();
 						CreateBoardTile ();

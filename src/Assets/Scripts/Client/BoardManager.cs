@@ -564,7 +564,6 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 	private void CheckBoard(Vector3 mousePosition)
 	{
 		Ray ray = Scene.SceneCamera.ScreenPointToRay(mousePosition);
-		InputProcessStart = false;
 		if (Physics.Raycast(ray, out hit))
 		{
 			if ( !(hit.collider.gameObject.name.Equals("board"))) 
@@ -574,6 +573,10 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 			}
 			
 			InputProcessStart = true;
+		}
+		else
+		{
+			InputProcessStart = false;
 		}
 	}
 	public Vector3 CalcPos(float x, float y, float z, float sizex, float sizey)

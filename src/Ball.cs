@@ -113,8 +113,8 @@ public class Ball : MonoBehaviour {
 	{
 		SetData(id, originalType);
 		SetPos(startx, starty);
-		int index = startx*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + starty;
-		myTransform.localPosition = SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].myTransform.parent.localPosition;
+		int index = startx*BoardManager.Instance.cellSizey + starty;
+		myTransform.localPosition = BoardManager.Instance.GetTileList[index].myTransform.parent.localPosition;
 	}
 
 	public void ResetBallForHint()
@@ -128,8 +128,8 @@ public class Ball : MonoBehaviour {
 		}
 		else 
 		{
-			int index = startx*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + starty;
-			myTransform.localPosition = SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].myTransform.parent.localPosition;
+			int index = startx*BoardManager.Instance.cellSizey + starty;
+			myTransform.localPosition = BoardManager.Instance.GetTileList[index].myTransform.parent.localPosition;
 			x = startx;
 			y = starty;
 		}
@@ -249,18 +249,18 @@ public class Ball : MonoBehaviour {
 				haveMoved = true;
 				if(!CheckOrderBall(nextmoveBallx, nextmoveBally, moveDirection))
 				{
-					index = nextmoveBallx*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + nextmoveBally;
+					index = nextmoveBallx*BoardManager.Instance.cellSizey + nextmoveBally;
 
 					#region 이동 시작 *** 여기가 타일 정보를 가져가는 곳 *** 
-					path.Add(new PathInfo(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].myTransform.parent.localPosition, moveDirection));
-					SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].SetFlip(id, moveDirection);
-					SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].SetOnBall(false);
+					path.Add(new PathInfo(BoardManager.Instance.GetTileList[index].myTransform.parent.localPosition, moveDirection));
+					BoardManager.Instance.GetTileList[index].SetFlip(id, moveDirection);
+					BoardManager.Instance.GetTileList[index].SetOnBall(false);
 
-					pathData.AddPath(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index]);
+					pathData.AddPath(BoardManager.Instance.GetTileList[index]);
 
-					if(SingletonMonoBehaviour<BoardManager>.Instance.IsHintPath)
+					if(BoardManager.Instance.IsHintPath)
 					{
-						pathData.AddHintPath(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index]);
+						pathData.AddHintPath(BoardManager.Instance.GetTileList[index]);
 					}
 
 					count++;
@@ -287,17 +287,17 @@ public class Ball : MonoBehaviour {
 					{
 						if(path.Count>0) path.RemoveAt(0);
 
-						ITile tile = SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].FindOrderWarp(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index]);
+						ITile tile = BoardManager.Instance.GetTileList[index].FindOrderWarp(BoardManager.Instance.GetTileList[index]);
 						factorx = tile.GetX;
 						factory = tile.GetY;
 					}
 
 					if(!CheckEndOfTile(factorx, factory) && !CheckOrderBall(factorx, factory))
 					{
-						index = factorx*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + factory;
-						nextDirection = SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].GetNextMoveDir(this);
+						index = factorx*BoardManager.Instance.cellSizey + factory;
+						nextDirection = BoardManager.Instance.GetTileList[index].GetNextMoveDir(this);
 						lastDirection = moveDirection;
-						if(!SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].IsBlock(this))
+						if(!BoardManager.Instance.GetTileList[index].IsBlock(this))
 						{
 							nextmoveBallx = factorx;
 							nextmoveBally = factory;
@@ -330,16 +330,16 @@ public class Ball : MonoBehaviour {
 				#region 꺾이며 이동 , 연쇄 이동(다른 공도 이동하게 되는 경우) 처리
 				if(moveDirection != nextDirection )
 				{
-					index = nextmoveBallx*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + nextmoveBally;
-					if(!SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].IsBlock(this) && !CheckOrderBall(nextmoveBallx, nextmoveBally))
+					index = nextmoveBallx*BoardManager.Instance.cellSizey + nextmoveBally;
+					if(!BoardManager.Instance.GetTileList[index].IsBlock(this) && !CheckOrderBall(nextmoveBallx, nextmoveBally))
 					{
-						path.Add(new PathInfo(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].myTransform.parent.localPosition, nextDirection));
-						SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].SetOnBall(true);
-						pathData.AddPath(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index]);
+						path.Add(new PathInfo(BoardManager.Instance.GetTileList[index].myTransform.parent.localPosition, nextDirection));
+						BoardManager.Instance.GetTileList[index].SetOnBall(true);
+						pathData.AddPath(BoardManager.Instance.GetTileList[index]);
 
-						if(SingletonMonoBehaviour<BoardManager>.Instance.IsHintPath)
+						if(BoardManager.Instance.IsHintPath)
 						{
-							pathData.AddHintPath(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index]);
+							pathData.AddHintPath(BoardManager.Instance.GetTileList[index]);
 						}
 					}
 
@@ -479,12 +479,12 @@ public class Ball : MonoBehaviour {
 
 		Sequence seq = new Sequence(new SequenceParms().Id(id));
 
-		int index = nextmoveBallx*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + nextmoveBally;
-		Vector3 origineVec = SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].myTransform.parent.localPosition;
+		int index = nextmoveBallx*BoardManager.Instance.cellSizey + nextmoveBally;
+		Vector3 origineVec = BoardManager.Instance.GetTileList[index].myTransform.parent.localPosition;
 		Vector3 beforeVec = new Vector3(origineVec.x,origineVec.y,origineVec.z);
 		Vector3 currentVec = new Vector3(origineVec.x,origineVec.y,origineVec.z);
 
-		float r = SingletonMonoBehaviour<BoardManager>.Instance.tilehalfLength;
+		float r = BoardManager.Instance.tilehalfLength;
 		if(oldx == nextmoveBallx && oldy == nextmoveBally)
 		{
 			r = r*0.5f;
@@ -541,7 +541,7 @@ public class Ball : MonoBehaviour {
 	
 	bool CheckEndOfTile(int x, int y) //맵 끝까지 이동되었는지
 	{
-		if(x>=0 && x<SingletonMonoBehaviour<BoardManager>.Instance.cellSizex && y>=0 && y<SingletonMonoBehaviour<BoardManager>.Instance.cellSizey )
+		if(x>=0 && x<BoardManager.Instance.cellSizex && y>=0 && y<BoardManager.Instance.cellSizey )
 		{
 			return false;
 		}
@@ -569,7 +569,7 @@ public class Ball : MonoBehaviour {
 		{
 			x = x - 1;
 		}
-		if(x>=0 && x<SingletonMonoBehaviour<BoardManager>.Instance.cellSizex && y>=0 && y<SingletonMonoBehaviour<BoardManager>.Instance.cellSizey )
+		if(x>=0 && x<BoardManager.Instance.cellSizex && y>=0 && y<BoardManager.Instance.cellSizey )
 		{
 			return false;
 		}
@@ -581,8 +581,8 @@ public class Ball : MonoBehaviour {
 
 	bool CheckBlock(int x, int y, FLIPDIRECTION dir)
 	{
-		int index = x*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + y;
-		if(SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].IsBlock(this, dir))
+		int index = x*BoardManager.Instance.cellSizey + y;
+		if(BoardManager.Instance.GetTileList[index].IsBlock(this, dir))
 		{
 			return true;
 		}
@@ -605,8 +605,8 @@ public class Ball : MonoBehaviour {
 				x = x - 1;
 			}
 		}
-		index = x*SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + y;
-		return SingletonMonoBehaviour<BoardManager>.Instance.GetTileList[index].IsBlock(this, dir);
+		index = x*BoardManager.Instance.cellSizey + y;
+		return BoardManager.Instance.GetTileList[index].IsBlock(this, dir);
 	}
 
 	bool CheckOrderBall(int x, int y)
@@ -662,11 +662,11 @@ public class Ball : MonoBehaviour {
 	Ball FindOrderBall()
 	{
 		Ball myBall = null;
-		for(int i=0; i<SingletonMonoBehaviour<BoardManager>.Instance.GetBalls.Count; ++i)
+		for(int i=0; i<BoardManager.Instance.GetBalls.Count; ++i)
 		{
 			if(i==id) continue;
 
-			myBall = SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i];
+			myBall = BoardManager.Instance.GetBalls[i];
 		}
 
 		return myBall;
@@ -748,7 +748,7 @@ public class Ball : MonoBehaviour {
 
 				if((int)type >= 3 && (int)type <= 10 && tile.GetTileType != TILETYPE.WARP)
 				{
-					RailPos(type, tile, pathVector, SingletonMonoBehaviour<BoardManager>.Instance.tilehalfLength);
+					RailPos(type, tile, pathVector, BoardManager.Instance.tilehalfLength);
 				}
 				else
 				{

@@ -26,7 +26,7 @@ public class EditorTests : GameTest
 		}
 	}
 
-	static BoardManager Board { get { return SingletonMonoBehaviour<BoardManager>.Instance; } }
+	static BoardManager Board { get { return BoardManager.Instance; } }
 
 	[Fact]
 	public void LevelMadeInTheEditorIsWrittenAndPlaysBackAsALevel()

@@ -138,7 +138,7 @@ public class MenuTests : GameTest
 	{
 		ToMain();
 		Do("wait 2");
-		AdMediumRectangle rectangle = SingletonMonoBehaviour<AdMediumRectangle>.Instance;
+		AdMediumRectangle rectangle = AdMediumRectangle.Instance;
 		foreach (string close in new[] { "click noBtn", "click closeBtn", "back" })
 		{
 			string quit = Do("back");

@@ -10,7 +10,7 @@ public class PlayTests : GameTest
 {
 	const string Kinds = ".#=!?LRUDMWC";	// tiles by TILETYPE value; 'o' a ball, 'x' a reverse ball (on a normal tile)
 
-	static BoardManager Board { get { return SingletonMonoBehaviour<BoardManager>.Instance; } }
+	static BoardManager Board { get { return BoardManager.Instance; } }
 	static PlaySceneHandler Handler { get { return Scene.SceneRoot.GetComponent<PlaySceneHandler>(); } }
 
 	// a package level opened as the player does: the mode's button in the main menu (its records),

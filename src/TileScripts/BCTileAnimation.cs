@@ -28,7 +28,7 @@ public class BCTileAnimation : ITileAnimation {
 			return;
 		}
 		
-		if (SingletonMonoBehaviour<BoardManager>.Instance.GetBalls == null) {
+		if (BoardManager.Instance.GetBalls == null) {
 			return;
 		}
 
@@ -37,22 +37,22 @@ public class BCTileAnimation : ITileAnimation {
 		Vector3 transPos = Vector3.one;
 
 
-		for (int i = 0; i < SingletonMonoBehaviour<BoardManager>.Instance.GetBalls.Count; ++i) {
-			ballPos = new Vector3(SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].myTransform.localPosition.x, SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].myTransform.localPosition.y, 0f);
+		for (int i = 0; i < BoardManager.Instance.GetBalls.Count; ++i) {
+			ballPos = new Vector3(BoardManager.Instance.GetBalls[i].myTransform.localPosition.x, BoardManager.Instance.GetBalls[i].myTransform.localPosition.y, 0f);
 			transPos = new Vector3(trans.parent.localPosition.x, trans.parent.localPosition.y, 0f);
 			diffPos = ballPos - transPos;
 
-			if (Mathf.Abs(diffPos.sqrMagnitude) <= SingletonMonoBehaviour<BoardManager>.Instance.tilehalfLength && isPassForAnimation == false) {
+			if (Mathf.Abs(diffPos.sqrMagnitude) <= BoardManager.Instance.tilehalfLength && isPassForAnimation == false) {
 				isPassForAnimation = true;
-				touchBallIndex = SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].GetId;
+				touchBallIndex = BoardManager.Instance.GetBalls[i].GetId;
 				Play();
 
-				SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].ChangeBallType();
+				BoardManager.Instance.GetBalls[i].ChangeBallType();
 				BMSoundHelper.Play("tileAction");
 				return;
 			}
-			else if (isPassForAnimation && touchBallIndex == SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].GetId 
-			           && Mathf.Abs(diffPos.sqrMagnitude) > SingletonMonoBehaviour<BoardManager>.Instance.tilehalfLength) {
+			else if (isPassForAnimation && touchBallIndex == BoardManager.Instance.GetBalls[i].GetId 
+			           && Mathf.Abs(diffPos.sqrMagnitude) > BoardManager.Instance.tilehalfLength) {
 				isPassForAnimation = false;
 			}
 		}

@@ -24,7 +24,7 @@ public class DRTileAnimation : ITileAnimation {
 			return;
 		}
 		
-		if (SingletonMonoBehaviour<BoardManager>.Instance.GetBalls == null) {
+		if (BoardManager.Instance.GetBalls == null) {
 			return;
 		}
 		
@@ -33,13 +33,13 @@ public class DRTileAnimation : ITileAnimation {
 		Vector3 transPos = Vector3.one;
 		
 		
-		for (int i = 0; i < SingletonMonoBehaviour<BoardManager>.Instance.GetBalls.Count; ++i) {
-			ballPos = new Vector3(SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].myTransform.localPosition.x, SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].myTransform.localPosition.y, 0f);
+		for (int i = 0; i < BoardManager.Instance.GetBalls.Count; ++i) {
+			ballPos = new Vector3(BoardManager.Instance.GetBalls[i].myTransform.localPosition.x, BoardManager.Instance.GetBalls[i].myTransform.localPosition.y, 0f);
 			transPos = new Vector3(trans.parent.localPosition.x, trans.parent.localPosition.y, 0f);
 			diffPos = ballPos - transPos;
 			
 			if (Mathf.Abs(diffPos.sqrMagnitude) > 0.3f 
-			    && isPassForAnimation && touchBallIndex == SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].GetId) {
+			    && isPassForAnimation && touchBallIndex == BoardManager.Instance.GetBalls[i].GetId) {
 				Play();
 
 				BMSoundHelper.Play("tileAction");
@@ -47,7 +47,7 @@ public class DRTileAnimation : ITileAnimation {
 				return;
 			}
 			else if (Mathf.Abs(diffPos.sqrMagnitude) < 0.1f) {
-				touchBallIndex = SingletonMonoBehaviour<BoardManager>.Instance.GetBalls[i].GetId;
+				touchBallIndex = BoardManager.Instance.GetBalls[i].GetId;
 				isPassForAnimation = true;
 			}
 		}

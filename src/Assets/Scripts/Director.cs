@@ -73,7 +73,7 @@ public class Director : MonoBehaviour {
 			Context.AdManager.SkipInterstitial( 180f );
 		}
 		
-		SingletonMonoBehaviour<AdMediumRectangle>.Instance.CreateMediumRectangle(true, false);
+		AdMediumRectangle.Instance.CreateMediumRectangle(true, false);
 		
 		Context.AdManager.OnShown += OnAdOpened;
 		Context.AdManager.OnClosed += OnAdClosed;

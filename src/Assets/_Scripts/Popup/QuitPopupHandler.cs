@@ -27,14 +27,14 @@ public class QuitPopupHandler : MonoBehaviour, IHandlerBase, IPopupWnd {
     {
         float bannerHeightInPixel = 0.0f;
         float bannerHeight = 0.0f;
-        bannerHeightInPixel = SingletonMonoBehaviour<AdMediumRectangle>.Instance.GetBannerHeightInPixel();
+        bannerHeightInPixel = AdMediumRectangle.Instance.GetBannerHeightInPixel();
         bannerHeight = BMTool.ConvertPixelToWorldLength(cam, bannerHeightInPixel);
 
         content.localPosition = new Vector3(0, 4.7f, -1f);
         if (!UncleBill.IsRich)
         {
             Context.AdManager.CurrentBanner.Hide();
-            SingletonMonoBehaviour<AdMediumRectangle>.Instance.ShowMediumRectangle();
+            AdMediumRectangle.Instance.ShowMediumRectangle();
             content.localPosition = new Vector3(0, bannerHeight, -1f);
         }
     }
@@ -42,8 +42,8 @@ public class QuitPopupHandler : MonoBehaviour, IHandlerBase, IPopupWnd {
     public void OnLeavePopup() {
         
         // 중앙상단 광고 없앰
-        if (SingletonMonoBehaviour<AdMediumRectangle>.Instance.IsBannerVisible)
-            SingletonMonoBehaviour<AdMediumRectangle>.Instance.DestroyMediumRectangle(false);
+        if (AdMediumRectangle.Instance.IsBannerVisible)
+            AdMediumRectangle.Instance.DestroyMediumRectangle(false);
 
         if (!UncleBill.IsRich)
         {

@@ -95,7 +95,7 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 	
 	void SetBoardRatio()
 	{
-		SingletonMonoBehaviour<BoardManager>.Instance.tileParent.transform.localScale = Vector3.one;
+		BoardManager.Instance.tileParent.transform.localScale = Vector3.one;
 		
 		float topUIBounds = 0.3f;
 		
@@ -104,10 +104,10 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		float screenHeight = tk2dcam.ScreenExtents.bottom - tk2dcam.ScreenExtents.top - (Mathf.Abs(topUIPos.localPosition.y) + topUIBounds) - Mathf.Abs(bottomUIPos.localPosition.y);
 		float screenWidth = tk2dcam.ScreenExtents.right - tk2dcam.ScreenExtents.left;
 		
-		float tileLength = SingletonMonoBehaviour<BoardManager>.Instance.tilehalfLength * 2.0f;
+		float tileLength = BoardManager.Instance.tilehalfLength * 2.0f;
 		
-		float boardWidth = (SingletonMonoBehaviour<BoardManager>.Instance.cellSizex + 1) * tileLength;
-		float boardHeight = (SingletonMonoBehaviour<BoardManager>.Instance.cellSizey + 1) * tileLength;
+		float boardWidth = (BoardManager.Instance.cellSizex + 1) * tileLength;
+		float boardHeight = (BoardManager.Instance.cellSizey + 1) * tileLength;
 		
 		float heightRatio = screenHeight / boardHeight;
 		float widthRatio = screenWidth / boardWidth;
@@ -115,7 +115,7 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		float boardRatio = 1.1f;
 		boardRatio = heightRatio > widthRatio ? widthRatio : heightRatio;
 		
-		SingletonMonoBehaviour<BoardManager>.Instance.tileParent.transform.localScale *= boardRatio;
+		BoardManager.Instance.tileParent.transform.localScale *= boardRatio;
 	}
 
 	void InitGame(bool isInit = true, bool useHint = false)
@@ -127,7 +127,7 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		Debugger.Assert(star != null);
 		Debugger.Assert(starbar != null);
 		Debugger.Assert(starObj != null);
-		Debugger.Assert(SingletonMonoBehaviour<BoardManager>.Instance != null);
+		Debugger.Assert(BoardManager.Instance != null);
 		
 		if(enumeratorUpdate != null)
 		{
@@ -148,12 +148,12 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		
 		//init BoardManager
 		if (isInit)
-		SingletonMonoBehaviour<BoardManager>.Instance.SetData(levelInfo.stageinfo, levelInfo.stagesolve, GAMEMODE.GAME);
+		BoardManager.Instance.SetData(levelInfo.stageinfo, levelInfo.stagesolve, GAMEMODE.GAME);
 		else
-		SingletonMonoBehaviour<BoardManager>.Instance.ResetBoardForHint();
-		SingletonMonoBehaviour<BoardManager>.Instance.OnStartMove = CheckHint;
-		SingletonMonoBehaviour<BoardManager>.Instance.OnFinishMove = CheckCanMove;
-		SingletonMonoBehaviour<BoardManager>.Instance.OnClearAnimation = ControlButton;
+		BoardManager.Instance.ResetBoardForHint();
+		BoardManager.Instance.OnStartMove = CheckHint;
+		BoardManager.Instance.OnFinishMove = CheckCanMove;
+		BoardManager.Instance.OnClearAnimation = ControlButton;
 		
 		hintImage.SetImage(FLIPDIRECTION.NONE);
 		
@@ -234,13 +234,13 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 			
 			if (!isTutorial)
 			{
-				bestMoveCount = SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir.Length;
-				txtTarget_B.text = string.Format("{0}", SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir.Length);
+				bestMoveCount = BoardManager.Instance.GetSolveDir.Length;
+				txtTarget_B.text = string.Format("{0}", BoardManager.Instance.GetSolveDir.Length);
 				int index = 20 * (levelInfo.packid - 1) + (levelInfo.id - 1);
 				int best = (int)GameData.GetClearTime(index);
 				if (best >= 999) best = 0;
 				txtBest_B.text = string.Format("{0}", best);
-				txtMove_B.text = string.Format("{0}", SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count);
+				txtMove_B.text = string.Format("{0}", BoardManager.Instance.GetInputList.Count);
 			}
 		}
 		
@@ -252,24 +252,24 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		float total = 0.0f;
 		
 		int len = 0;
-		int solveLength = SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir.Length;
+		int solveLength = BoardManager.Instance.GetSolveDir.Length;
 		
 		for(int i = 0; i < solveLength; ++i)
 		{
-			if (SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir[i] == FLIPDIRECTION.DOWN
-			|| SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir[i] == FLIPDIRECTION.UP)
+			if (BoardManager.Instance.GetSolveDir[i] == FLIPDIRECTION.DOWN
+			|| BoardManager.Instance.GetSolveDir[i] == FLIPDIRECTION.UP)
 			{
-				len += SingletonMonoBehaviour<BoardManager>.Instance.cellSizey;
+				len += BoardManager.Instance.cellSizey;
 			}
-			else if (SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir[i] == FLIPDIRECTION.LEFT
-			|| SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir[i] == FLIPDIRECTION.RIGHT)
+			else if (BoardManager.Instance.GetSolveDir[i] == FLIPDIRECTION.LEFT
+			|| BoardManager.Instance.GetSolveDir[i] == FLIPDIRECTION.RIGHT)
 			{
-				len += SingletonMonoBehaviour<BoardManager>.Instance.cellSizex;
+				len += BoardManager.Instance.cellSizex;
 			}
 		}
 		
-		int max = SingletonMonoBehaviour<BoardManager>.Instance.cellSizey < SingletonMonoBehaviour<BoardManager>.Instance.cellSizex
-				? SingletonMonoBehaviour<BoardManager>.Instance.cellSizex : SingletonMonoBehaviour<BoardManager>.Instance.cellSizey;
+		int max = BoardManager.Instance.cellSizey < BoardManager.Instance.cellSizex
+				? BoardManager.Instance.cellSizex : BoardManager.Instance.cellSizey;
 		if (solveLength < 5)
 			len += (5 - solveLength) * max;
 		
@@ -283,7 +283,7 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 	
 	void UpdateTimer(float delta)
 	{
-	    if (SingletonMonoBehaviour<BoardManager>.Instance.IsGameClear)
+	    if (BoardManager.Instance.IsGameClear)
 	    	return;
 	    	
 	   	if (currentTime < 0.5f)
@@ -337,11 +337,11 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 	void UpdateMoved()
 	{
 		int bestscore = (int)(bestMoveCount * 1.5f);
-		if (bestMoveCount >= SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count)
+		if (bestMoveCount >= BoardManager.Instance.GetInputList.Count)
 		{
 			starCount = 3;
 		}
-		else if (bestscore >= SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count)
+		else if (bestscore >= BoardManager.Instance.GetInputList.Count)
 		{
 			starCount = 2;
 		}
@@ -350,7 +350,7 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 			starCount = 1;
 		}
 		
-		txtMove_B.text = string.Format("{0}", SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count);
+		txtMove_B.text = string.Format("{0}", BoardManager.Instance.GetInputList.Count);
 	}
 
     public void OnEnterScene(object param)
@@ -396,13 +396,13 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
     
 	void CheckHint()
 	{
-		if (SingletonMonoBehaviour<BoardManager>.Instance.UseHint)
+		if (BoardManager.Instance.UseHint)
 		hintImage.SetImage(FLIPDIRECTION.NONE);
 	}
 	
 	void CheckCanMove()
 	{
-		if (!SingletonMonoBehaviour<BoardManager>.Instance.CheckCanMoveBall())
+		if (!BoardManager.Instance.CheckCanMoveBall())
 		{
 			if (sq != null)
 			{
@@ -440,7 +440,7 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
     	var isDone = false;
     	while (!isDone)
     	{
-			if (SingletonMonoBehaviour<BoardManager>.Instance.IsGameClear)
+			if (BoardManager.Instance.IsGameClear)
 			{
 				if (starCount <= 0)
 				starCount = 1;
@@ -456,14 +456,14 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 					{
 						bestTime = GameData.GetClearTime(index) < stackTime ? GameData.GetClearTime(index) : stackTime;
 						data = string.Format("{0}/{1}/{2}/{3}/{4}/{5}", starCount, (int)stackTime, (int)bestTime, special,
-												"no", SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir.Length);
+												"no", BoardManager.Instance.GetSolveDir.Length);
 					}
 					else if (GameData.GameType == GAMETYPE.BTYPE)
 					{
-						bestTime = GameData.GetClearTime(index) < SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count ?
-							GameData.GetClearTime(index) : SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count;
-						data = string.Format("{0}/{1}/{2}/{3}/{4}/{5}", starCount, SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count, 
-												(int)bestTime, special, "no", SingletonMonoBehaviour<BoardManager>.Instance.GetSolveDir.Length);
+						bestTime = GameData.GetClearTime(index) < BoardManager.Instance.GetInputList.Count ?
+							GameData.GetClearTime(index) : BoardManager.Instance.GetInputList.Count;
+						data = string.Format("{0}/{1}/{2}/{3}/{4}/{5}", starCount, BoardManager.Instance.GetInputList.Count, 
+												(int)bestTime, special, "no", BoardManager.Instance.GetSolveDir.Length);
 					}
 					
 					Scene.ShowPopup("ClearPopup", data, CallBackCloseClearPopup);
@@ -491,15 +491,15 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 			}
 			else if (!isPause)
 			{
-				if (GameData.GameType == GAMETYPE.ATYPE && !SingletonMonoBehaviour<BoardManager>.Instance.IsClearAnimationing)
+				if (GameData.GameType == GAMETYPE.ATYPE && !BoardManager.Instance.IsClearAnimationing)
 	    		{
 	    			UpdateTimer(Time.deltaTime);
 	    		}
-				else if (GameData.GameType == GAMETYPE.BTYPE && !SingletonMonoBehaviour<BoardManager>.Instance.IsClearAnimationing)
+				else if (GameData.GameType == GAMETYPE.BTYPE && !BoardManager.Instance.IsClearAnimationing)
 				{
 					UpdateMoved();
 				}
-				else if (SingletonMonoBehaviour<BoardManager>.Instance.IsClearAnimationing)
+				else if (BoardManager.Instance.IsClearAnimationing)
 				{
 					pathCompleteObj.SetActive(true);
 				}
@@ -649,8 +649,8 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		{
 			if(isTutorial)
 			{
-				SingletonMonoBehaviour<BoardManager>.Instance.UseHint = true;
-				hintImage.SetImage(SingletonMonoBehaviour<BoardManager>.Instance.GetCurrentSolveDir());
+				BoardManager.Instance.UseHint = true;
+				hintImage.SetImage(BoardManager.Instance.GetCurrentSolveDir());
 			}
 			
 			isPause = false;
@@ -689,13 +689,13 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 
     private void OnClick(tk2dUIItem item)
     {
-    	if(SingletonMonoBehaviour<BoardManager>.Instance.IsGameClear)
+    	if(BoardManager.Instance.IsGameClear)
     		return;
     	
-   		if (SingletonMonoBehaviour<BoardManager>.Instance.IsClearAnimationing)
+   		if (BoardManager.Instance.IsClearAnimationing)
 			return;
 		
-		SingletonMonoBehaviour<BoardManager>.Instance.InputProcessStart = false;
+		BoardManager.Instance.InputProcessStart = false;
 		
         var name = item.gameObject.name;
         if (name.Equals("backBtn"))
@@ -712,10 +712,10 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
         }
         else if (name.Equals("restartBtn"))
         {
-			if (SingletonMonoBehaviour<BoardManager>.Instance.CheckTileFliping())
+			if (BoardManager.Instance.CheckTileFliping())
 			return;
 			
-			if (SingletonMonoBehaviour<BoardManager>.Instance.CheckMoveBall())
+			if (BoardManager.Instance.CheckMoveBall())
 			return;
 			
 			if (sq != null)
@@ -742,13 +742,13 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
         }
         else if (name.Equals("hintBtn"))	// hint
         {
-			if (SingletonMonoBehaviour<BoardManager>.Instance.UseHint)
+			if (BoardManager.Instance.UseHint)
 			return;
 			
-			if (SingletonMonoBehaviour<BoardManager>.Instance.CheckTileFliping())
+			if (BoardManager.Instance.CheckTileFliping())
 			return;
 			
-			if (SingletonMonoBehaviour<BoardManager>.Instance.CheckMoveBall())
+			if (BoardManager.Instance.CheckMoveBall())
 			return;
         	
         	if (hintCount <= 0)
@@ -773,10 +773,10 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 					}
 					
 					hintCount--;
-					SingletonMonoBehaviour<BoardManager>.Instance.ResetBoardForHint();
-			        SingletonMonoBehaviour<BoardManager>.Instance.UseHint = true;
+					BoardManager.Instance.ResetBoardForHint();
+			        BoardManager.Instance.UseHint = true;
 			        hinttitle.text = string.Format("Hint({0})", hintCount);
-					hintImage.SetImage(SingletonMonoBehaviour<BoardManager>.Instance.GetCurrentSolveDir());
+					hintImage.SetImage(BoardManager.Instance.GetCurrentSolveDir());
 					
 					string value = string.Format("{0}_{1}", txttitle.text, levelInfo.displayName);
 					DWATTHelper.logEvent("USE_HINT", value, "1");
@@ -799,10 +799,10 @@ public class PlaySceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 
     void OnClickSound()
     {
-    	if (SingletonMonoBehaviour<BoardManager>.Instance.IsGameClear)
+    	if (BoardManager.Instance.IsGameClear)
     		return;
     	
-    	SingletonMonoBehaviour<BoardManager>.Instance.InputProcessStart = false;
+    	BoardManager.Instance.InputProcessStart = false;
     	
     	if (BMSoundHelper.EnableSFX == soundToggle.IsOn)
     		return;

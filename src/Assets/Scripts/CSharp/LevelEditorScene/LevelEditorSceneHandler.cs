@@ -103,8 +103,8 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 						eTile = Instantiate (eTilego, new Vector3 (0, 0, 0), Quaternion.identity)as GameObject;
 
 						eTile.transform.parent = tileParent;
-						eTile.transform.localPosition = SingletonMonoBehaviour<BoardManager>.Instance.CalcPos (x, y, 0f, widthCount, heightCount);
-						eTile.transform.localScale = SingletonMonoBehaviour<BoardManager>.Instance.CalcScale (widthCount, heightCount);
+						eTile.transform.localPosition = BoardManager.Instance.CalcPos (x, y, 0f, widthCount, heightCount);
+						eTile.transform.localScale = BoardManager.Instance.CalcScale (widthCount, heightCount);
 						eTile.name = string.Format ("{0},{1}", x, y);
 
 						editTile = eTile.GetComponent<editorTile> ();
@@ -128,8 +128,8 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 				tk2dUIItem tkui = null;
 				eTile = Instantiate (eTilego, new Vector3 (0, 0, -1), Quaternion.identity)as GameObject;
 				eTile.transform.parent = ballParent;
-				eTile.transform.localPosition = SingletonMonoBehaviour<BoardManager>.Instance.CalcPos (x, y, -1, widthCount, heightCount);
-				eTile.transform.localScale = SingletonMonoBehaviour<BoardManager>.Instance.CalcScale (widthCount, heightCount);
+				eTile.transform.localPosition = BoardManager.Instance.CalcPos (x, y, -1, widthCount, heightCount);
+				eTile.transform.localScale = BoardManager.Instance.CalcScale (widthCount, heightCount);
 				eTile.name = string.Format ("ball");
 
 				editTile = eTile.GetComponent<editorTile> ();
@@ -193,11 +193,11 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 				ITile tileInfo = obj.GetComponentInChildren<ITile> ();
 				if (obj.name.Contains ("tile")) {
 						if (selectedIsBall) {
-								if (SingletonMonoBehaviour<BoardManager>.Instance.GetBalls != null && SingletonMonoBehaviour<BoardManager>.Instance.GetBalls.Count >= (int)COMMON.BALLNUM) {
+								if (BoardManager.Instance.GetBalls != null && BoardManager.Instance.GetBalls.Count >= (int)COMMON.BALLNUM) {
 										Debug.Log (" Already Ball Count : 2 !!!!!!!!!! ");
 										return;
 								}
-								SingletonMonoBehaviour<BoardManager>.Instance.ChangeBallInfo (tileInfo.GetX, tileInfo.GetY, (BALLTYPE)selectedTileType);
+								BoardManager.Instance.ChangeBallInfo (tileInfo.GetX, tileInfo.GetY, (BALLTYPE)selectedTileType);
 						}
 				}
 		
@@ -208,7 +208,7 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 
 		private void WriteBoardToJson ()
 		{
-				if (SingletonMonoBehaviour<BoardManager>.Instance.GetBalls == null) {
+				if (BoardManager.Instance.GetBalls == null) {
 						Debug.Log (" ball count is 0 ");
 						return;
 				}
@@ -227,11 +227,11 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 		
 				// ball 
 				List<object> balls = new List<object> ();
-				for (int i = 0; i < SingletonMonoBehaviour<BoardManager>.Instance.GetBalls.Count; i++) {
+				for (int i = 0; i < BoardManager.Instance.GetBalls.Count; i++) {
 						Dictionary<string, object> sub = new Dictionary<string, object> ();
-						sub.Add ("x", SingletonMonoBehaviour<BoardManager>.Instance.GetBalls [i].StartX);
-						sub.Add ("y", SingletonMonoBehaviour<BoardManager>.Instance.GetBalls [i].StartY);
-						sub.Add ("type", (int)SingletonMonoBehaviour<BoardManager>.Instance.GetBalls [i].GetOriginalBallType);
+						sub.Add ("x", BoardManager.Instance.GetBalls [i].StartX);
+						sub.Add ("y", BoardManager.Instance.GetBalls [i].StartY);
+						sub.Add ("type", (int)BoardManager.Instance.GetBalls [i].GetOriginalBallType);
 						balls.Add (sub);					
 				}	
 		
@@ -239,11 +239,11 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 
 				// pieces
 				List<object> pieces = new List<object> ();
-				for (int i = 0; i < SingletonMonoBehaviour<BoardManager>.Instance.GetTileList.Count; i++) {
+				for (int i = 0; i < BoardManager.Instance.GetTileList.Count; i++) {
 						Dictionary<string, object> sub = new Dictionary<string, object> ();
-						sub.Add ("x", SingletonMonoBehaviour<BoardManager>.Instance.GetTileList [i].GetX);
-						sub.Add ("y", SingletonMonoBehaviour<BoardManager>.Instance.GetTileList [i].GetY);
-						sub.Add ("type", (int)SingletonMonoBehaviour<BoardManager>.Instance.GetTileList [i].GetOriginalTileType);
+						sub.Add ("x", BoardManager.Instance.GetTileList [i].GetX);
+						sub.Add ("y", BoardManager.Instance.GetTileList [i].GetY);
+						sub.Add ("type", (int)BoardManager.Instance.GetTileList [i].GetOriginalTileType);
 						pieces.Add (sub);
 				}	
 		
@@ -314,8 +314,8 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 
 				Dictionary<string, object> balls = new Dictionary<string, object> ();
 				List<FLIPDIRECTION> ins = new List<FLIPDIRECTION> ();
-				for (int i = 0; i < SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count; i++) {
-						ins.Add (SingletonMonoBehaviour<BoardManager>.Instance.GetInputList [i].dir);
+				for (int i = 0; i < BoardManager.Instance.GetInputList.Count; i++) {
+						ins.Add (BoardManager.Instance.GetInputList [i].dir);
 				}
 
 				balls.Add ("solve", ins);
@@ -431,7 +431,7 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 								Data.TileInfo info = JsonFx.Json.JsonReader.Deserialize<Data.TileInfo> (MakeBoardInfo ());
 								string buff2 = "{ \"solve\": [ ] }";
 								Data.solveInfo info2 = JsonFx.Json.JsonReader.Deserialize<Data.solveInfo> (buff2);
-								SingletonMonoBehaviour<BoardManager>.Instance.SetData (info, info2, GAMEMODE.EDITOR);
+								BoardManager.Instance.SetData (info, info2, GAMEMODE.EDITOR);
 								text.text = "Play Mode";
 								editorMode = MODE.PLAY;
 				
@@ -450,15 +450,15 @@ public class LevelEditorSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 						WriteInputToJson ();
 				}
 
-				if (SingletonMonoBehaviour<BoardManager>.Instance.GetInputList != null) {
+				if (BoardManager.Instance.GetInputList != null) {
 		
 						string str = null;
-						for (int i = 0; i < SingletonMonoBehaviour<BoardManager>.Instance.GetInputList.Count; i++) {
+						for (int i = 0; i < BoardManager.Instance.GetInputList.Count; i++) {
 
 								if (i == 0) {
-										str = SingletonMonoBehaviour<BoardManager>.Instance.GetInputList [i].dir.ToString ();
+										str = BoardManager.Instance.GetInputList [i].dir.ToString ();
 								} else {
-										str = string.Format ("{0}\n{1}", str, SingletonMonoBehaviour<BoardManager>.Instance.GetInputList [i].dir.ToString ());
+										str = string.Format ("{0}\n{1}", str, BoardManager.Instance.GetInputList [i].dir.ToString ());
 								}
 						}
 						GUI.Label (new Rect (0, buttonSpace / 2, 300, 300), str);

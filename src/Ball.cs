@@ -470,9 +470,6 @@ public class Ball : MonoBehaviour {
 		HOTween.showPathGizmos = true;
 	}
 
-	static TweenDelegate.TweenCallback abu;
-
-
 	void PlayLastAnimation()
 	{
 		string id = string.Format("{0}_last", this.id);

@@ -15,8 +15,6 @@ public class CloudPopupHandler : MonoBehaviour, IHandlerBase, IPopupWnd {
     public tk2dTextMesh loadDate;
     public tk2dTextMesh loadTime;
 
-	private static Action<bool> acj;
-
     public void DoDataExchange() {
     }
 

@@ -21,8 +21,6 @@ public class MainSceneHandler : MonoBehaviour, IHandlerBase, IGameScene
 
 		public MainSideBar mainSideBar;
 
-		private static System.Action<bool> acf;
-
 		#region IGame implements
 
 		public void OnEnterScene (object param)

@@ -743,7 +743,7 @@ public class Ball : MonoBehaviour {
 			{
 				RAILTYPE type = pathData.GetPathTile[i].railType;
 
-				if((int)type >= 3 && (int)type <= 10 && tile.GetTileType != TILETYPE.WARP)
+				if(type >= RAILTYPE.UP_LEFT && type <= RAILTYPE.RIGHT_DOWN && tile.GetTileType != TILETYPE.WARP)
 				{
 					RailPos(type, tile, pathVector, BoardManager.Instance.tilehalfLength);
 				}

@@ -75,7 +75,7 @@ public class BlockUDTile : ITile {
 	public override void PlayFlip(bool isAnimation = true) {
 		isFliping = true;
 		tileType = TILETYPE.FLIP;
-		touchBallIndex = -1;
+		touchBallIndex = DONTTOUCHTILE;
 		
 		Vector3 target = new Vector3(0f, 180f, 0f);
 		float duration = isAnimation ? 0.2f : 0.0f;

@@ -155,7 +155,7 @@ public class Director : MonoBehaviour {
 			Alarm.AllUnregister();
 		
 		string daily_key = "DAILYGIFT_KEY";
-		string resultPrefString = PlayerPrefs.GetString("DAILYGIFT_KEY");
+		string resultPrefString = PlayerPrefs.GetString(daily_key);
 		
 		System.DateTime dt = string.IsNullOrEmpty( resultPrefString ) ? System.DateTime.Today.AddDays(-2) : System.DateTime.Parse( resultPrefString );
 		System.TimeSpan ts = System.DateTime.Today - dt;

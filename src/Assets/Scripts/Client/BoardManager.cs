@@ -511,7 +511,7 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 			{
 				index = x * cellSizey + ballList[i].GetY;
 				if (TileList[index].GetTileType == TILETYPE.HOLE || TileList[index].GetTileType == TILETYPE.BLOCK_UP_DOWN
-					|| (5 <= (int)TileList[index].GetTileType && (int)TileList[index].GetTileType < 12))
+					|| (TILETYPE.DIRECTION_LEFT <= TileList[index].GetTileType && TileList[index].GetTileType < TILETYPE.FLIP))
 				{
 					continue;
 				}
@@ -523,7 +523,7 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 			{
 				index = x * cellSizey + ballList[i].GetY;
 				if (TileList[index].GetTileType == TILETYPE.HOLE || TileList[index].GetTileType == TILETYPE.BLOCK_UP_DOWN
-					|| (5 <= (int)TileList[index].GetTileType && (int)TileList[index].GetTileType < 12))
+					|| (TILETYPE.DIRECTION_LEFT <= TileList[index].GetTileType && TileList[index].GetTileType < TILETYPE.FLIP))
 				{
 					continue;
 				}
@@ -535,7 +535,7 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 			{
 				index = ballList[i].GetX * cellSizey + x;
 				if (TileList[index].GetTileType == TILETYPE.HOLE || TileList[index].GetTileType == TILETYPE.BLOCK_LEFT_RIGHT
-					|| (5 <= (int)TileList[index].GetTileType && (int)TileList[index].GetTileType < 12))
+					|| (TILETYPE.DIRECTION_LEFT <= TileList[index].GetTileType && TileList[index].GetTileType < TILETYPE.FLIP))
 				{
 					continue;
 				}
@@ -547,7 +547,7 @@ public class BoardManager : SingletonMonoBehaviour<BoardManager> {
 			{
 				index = ballList[i].GetX * cellSizey + x;
 				if (TileList[index].GetTileType == TILETYPE.HOLE || TileList[index].GetTileType == TILETYPE.BLOCK_LEFT_RIGHT
-					|| (5 <= (int)TileList[index].GetTileType && (int)TileList[index].GetTileType < 12))
+					|| (TILETYPE.DIRECTION_LEFT <= TileList[index].GetTileType && TileList[index].GetTileType < TILETYPE.FLIP))
 				{
 					continue;
 				}

@@ -201,7 +201,7 @@ public class PackageSceneHandler : MonoBehaviour, IScrollPage, IScrollLevel, IHa
         if (!GameData.didShowRatePopup && Director.canShowRatePopup 
 		    && GameData.GetClearCount() > 0 && GameData.GetClearCount() % 40 == 0)
         {
-                int rateIndex = PlayerPrefs.GetInt("RATE_ON_KEY", 0);
+                int rateIndex = PlayerPrefs.GetInt(GameData.RATE_KEY, 0);
                 if (rateIndex >= 2)
                     yield break;
 

@@ -687,8 +687,6 @@ public class Ball : MonoBehaviour {
 
 		int numPos = 0;
 
-		numPos = 0;
-
 		myTransform.localPosition = pathData.GetPathTile[0].tile.myTransform.parent.localPosition;
 		myTransform.localScale *= 0.55f;
 

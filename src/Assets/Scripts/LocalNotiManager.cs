@@ -61,7 +61,7 @@ public class LocalNotiManager : Singleton<LocalNotiManager> {
 		
 		
 		
-		Alarm.Register("FreeGiftNotification", title.ToString(), body, date, false);	//	repeat 켤 필요 없다. 어차피 ps 켜지마자 0시로 세팅돼있으니까
+		Alarm.Register("FreeGiftNotification", title, body, date, false);	//	repeat 켤 필요 없다. 어차피 ps 켜지마자 0시로 세팅돼있으니까
 		
 		
 	}

@@ -19,7 +19,7 @@ public class ClaimHintOverlayHandler : MonoBehaviour, IHandlerBase, IUIOverlay {
 	
 	public void OnEnterUIOveray(object param) {
 
-		cam.GetComponent<Camera>().depth = 10; //pagestack popup보다 앞으로 나오게
+		cam.depth = 10; //pagestack popup보다 앞으로 나오게
 
 		Wallet.Gain("hint", 5);
 

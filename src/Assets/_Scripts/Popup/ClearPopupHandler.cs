@@ -87,7 +87,7 @@ public class ClearPopupHandler : MonoBehaviour, IHandlerBase, IPopupWnd {
 		if(!infos[4].Equals("tutorial"))
 		{
 			A.SetActive(true);
-			B.SetActive(!true);
+			B.SetActive(false);
 
 			if(GameData.GameType == GAMETYPE.ATYPE)
 			{

@@ -35,7 +35,7 @@ public class PackageSceneHandler : MonoBehaviour, IScrollPage, IScrollLevel, IHa
         PackagePage page = null;
         page = scrollableArea.contentContainer.transform.GetChild(0).GetComponent<PackagePage>();
 
-        tutorialPacWidget = page.gameObject.transform.GetChild(0).GetComponent<TutorialPackageWidget>() as TutorialPackageWidget;
+        tutorialPacWidget = page.gameObject.transform.GetChild(0).GetComponent<TutorialPackageWidget>();
         page = null;
     }
 
@@ -57,7 +57,7 @@ public class PackageSceneHandler : MonoBehaviour, IScrollPage, IScrollLevel, IHa
         {
             for (int pIndex = 0; pIndex < pageList[count].gameObject.transform.childCount; pIndex++)
             {
-                PackageWidget widget = pageList[count].gameObject.transform.GetChild(pIndex).GetComponent<PackageWidget>() as PackageWidget;
+                PackageWidget widget = pageList[count].gameObject.transform.GetChild(pIndex).GetComponent<PackageWidget>();
                 Debugger.Assert(widget != null);
 
                 pacWidgetList.Add(widget);
@@ -290,7 +290,7 @@ public class PackageSceneHandler : MonoBehaviour, IScrollPage, IScrollLevel, IHa
         if (cmd.Equals("package(Clone)"))
         {
             // check open
-            PackageWidget widget = item.GetComponent<PackageWidget>() as PackageWidget;
+            PackageWidget widget = item.GetComponent<PackageWidget>();
             if (widget == null)
                 return;
 
@@ -329,7 +329,7 @@ public class PackageSceneHandler : MonoBehaviour, IScrollPage, IScrollLevel, IHa
 
     void OnClickTutorialPackage(tk2dUIItem item)
     {
-        TutorialPackageWidget widget = item.GetComponent<TutorialPackageWidget>() as TutorialPackageWidget;
+        TutorialPackageWidget widget = item.GetComponent<TutorialPackageWidget>();
         if (widget == null)
             return;
 

@@ -148,9 +148,7 @@ public class PackageSceneHandler : MonoBehaviour, IScrollPage, IScrollLevel, IHa
             if (DataContainer<Data.Root>.Data.PackageTables.Length % 5 > 0)
                 pageCount++;
 
-			var ch = GameData.GetTutorialClearCount() < 9 ? 1 : pageCount + 1;
-
-            scrollPage.PageCount = ch;
+            scrollPage.PageCount = GameData.GetTutorialClearCount() < 9 ? 1 : pageCount + 1;
 			isTutorial = GameData.GetTutorialClearCount() < 9 ? true : false;
         }
 
